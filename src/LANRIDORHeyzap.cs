@@ -15,7 +15,7 @@ public class LANRIDORHeyzap : MonoBehaviour {
 		// seconds.
 		t = 107;
 		// Important! Make sure to include this method call in your initialization scripts
-		HeyzapAds.start("YOUR_HEYZAP_PUBLISHER_ID", HeyzapAds.FLAG_NO_OPTIONS);
+		HeyzapAds.start(publisherId, HeyzapAds.FLAG_NO_OPTIONS);
 		
 		// If you would like to test which networks are live and correctly integrated, use the following method call. 
 		// This will present to the user a screen that displays for each network whether or not its integration is working.
