@@ -82,6 +82,8 @@ public static class Scenes {
 		var head = Make<HeadBehaviour>("Head");
 		head.transform.position = new Vector3(0, 0, 1);
 		head.gameObject.AddComponent<MeshRenderer>();
+		head.gameObject.AddComponent<Rigidbody>();
+		head.gameObject.AddComponent<gHeadMover>();
 		head.gm = game;
 		head.EyesOpen = new Texture { name = "eyes open" };
 		head.EyesClose = new Texture { name = "eyes closed" };

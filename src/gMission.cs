@@ -55,7 +55,7 @@ public class gMission : MonoBehaviour {
 
 		if (TimerOfDoomEnabled) {
 			TimeLeft_Text.gameObject.SetActive(true);
-			if ((TimeLeft % 60) > 9) {
+			if ((int)(TimeLeft % 60) > 9) {
 				// A leading 0 is always printed, so minutes above 9 show three digits.
 				TimeLeft_Text.text = "Time left: " + "0"+(int)(TimeLeft / 60) + ":" + (int)(TimeLeft % 60);
 			} else {
@@ -159,7 +159,7 @@ public class gMission : MonoBehaviour {
 				TimeLeft = 0;
 			}
 
-			if ((TimeLeft % 60) > 9) {
+			if ((int)(TimeLeft % 60) > 9) {
 				TimeLeft_Text.text = "Time left: " + "0"+(int)(TimeLeft / 60) + ":" + (int)(TimeLeft % 60);
 			} else {
 				TimeLeft_Text.text = "Time left: " + "0"+(int)(TimeLeft / 60) + ":0" + (int)(TimeLeft % 60);
