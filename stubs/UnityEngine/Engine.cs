@@ -134,9 +134,7 @@ public class Rigidbody : Component {
 		if (!isKinematic) velocity += force * 0.02f;
 	}
 
-	public void AddRelativeTorque(float x, float y, float z) {
-		if (!isKinematic) angularVelocity += transform.Turn(new Vector3(x, y, z)) * 0.02f;
-	}
+	public void AddRelativeTorque(float x, float y, float z) => angularVelocity += transform.Turn(new Vector3(x, y, z)) * 0.02f;
 }
 
 /// <summary>The axis-aligned box of its object's position and scale.</summary>
