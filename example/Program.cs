@@ -169,8 +169,8 @@ public static class Program {
 			if (!old.GetComponent<Rigidbody>().isKinematic && old.transform.position.y < 1) old.transform.position += Vector3.up * 0.02f;
 			Scenes.TouchZone(mission);
 			Host.Frame();
-			if (hud != game.gameTimeText.text + "  " + game.bloodLevelText.text)
-				Console.WriteLine(hud = game.gameTimeText.text + "  " + game.bloodLevelText.text);
+			string now = game.gameTimeText.text + "  " + game.bloodLevelText.text;
+			if (now != hud) Console.WriteLine(hud = now);
 		}
 		Console.WriteLine(game.panelWin.activeSelf ? "Win panel: " + game.starPanel.sprite.name : "No win");
 

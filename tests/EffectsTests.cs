@@ -5,7 +5,7 @@ using Xunit;
 using static Scenes;
 
 public class EffectsTests : EngineTest {
-	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f, expected + " != " + actual);
+	static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.01f);
 
 	int Lines(string text) => console.ToString().Split('\n').Count(l => l.Contains(text));
 

@@ -33,7 +33,6 @@ public struct Vector3 {
 
 	public override bool Equals(object o) => o is Vector3 v && this == v;
 	public override int GetHashCode() => (x, y, z).GetHashCode();
-	public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
 }
 
 public struct Color {
@@ -52,8 +51,6 @@ public struct Color {
 		t = t < 0 ? 0 : t > 1 ? 1 : t;
 		return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
 	}
-
-	public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
 }
 
 public struct Rect {
