@@ -5,7 +5,7 @@ public class AmazingWind : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		windable = Resources.FindObjectsOfTypeAll<Rigidbody>();
+		windable = FindObjectsOfType<Rigidbody>();
 	}
 
 	void FixedUpdate () {

@@ -67,8 +67,9 @@ public class GameManager : MonoBehaviour {
 			(gameTime % 10).ToString();
 
 		int curLvl = PlayerPrefs.GetInt ("levelCurrent");
-		// The record is shown as seconds after "00:". A level with no record shows 0.
-		RecordText.text = "Record: 00:" + PlayerPrefs.GetInt ("record"+curLvl);
+		// The record is shown as MM:SS too. A level with no record shows 00:00.
+		int record = PlayerPrefs.GetInt ("record"+curLvl);
+		RecordText.text = "Record: " + (record / (10 * 60)) + (record / 60 % 10) + ":" + (record % 60 / 10) + (record % 10);
 	}
 
 	public void StartGameIsPlay() {

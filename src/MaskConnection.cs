@@ -47,11 +47,9 @@ public class MaskConnection : MonoBehaviour {
 				// Odd seconds fade one way and even seconds back; the Lerp factor is the fraction
 				// of the current second.
 				if (Time.time % 2 >= 1.0f) {
-					// Before the first full second FloorToInt gives 0, and a modulo by zero gives
-					// NaN.
-					mr.material.color =Color.Lerp(Color.white, Color.green, Time.time%Mathf.FloorToInt(Time.time));
+					mr.material.color =Color.Lerp(Color.white, Color.green, Time.time%1);
 				} else {
-					mr.material.color =Color.Lerp(Color.green, Color.white, Time.time%Mathf.FloorToInt(Time.time));
+					mr.material.color =Color.Lerp(Color.green, Color.white, Time.time%1);
 				}
 				// Once worn the mask is frozen at this point; leaving the trigger later is only
 				// possible if something else moves it.
@@ -61,9 +59,9 @@ public class MaskConnection : MonoBehaviour {
 			} else {
 				gm.MaskIsOn = false;
 				if (Time.time % 2 >= 1.0f) {
-					mr.material.color =Color.Lerp(Color.white, Color.red, Time.time%Mathf.FloorToInt(Time.time));
+					mr.material.color =Color.Lerp(Color.white, Color.red, Time.time%1);
 				} else {
-					mr.material.color =Color.Lerp(Color.red, Color.white, Time.time%Mathf.FloorToInt(Time.time));
+					mr.material.color =Color.Lerp(Color.red, Color.white, Time.time%1);
 				}
 			}
 		}

@@ -52,11 +52,11 @@ using UnityEngine.UI;
     PlayerPrefs.SetInt("record" + (n + 1), DefaultRecords[n]);
    }
    int a = PlayerPrefs.GetInt("record" + (n + 1).ToString(), DefaultRecords[n]);
-   // The whole value is printed after "00:" as seconds, so 75 shows "00:75".
+   // Shows MM:SS, so 75 shows "01:15".
    if ((a % 60) <= 9) {
-    LvlRecordTime[n].text = "Record: " + "00:0" + a.ToString();
+    LvlRecordTime[n].text = "Record: " + "0" + a / 60 + ":0" + a % 60;
    } else {
-    LvlRecordTime[n].text = "Record: " + "00:" + a.ToString();
+    LvlRecordTime[n].text = "Record: " + "0" + a / 60 + ":" + a % 60;
    }
    Debug.Log(PlayerPrefs.GetInt("record" + (n + 1).ToString()));
   }

@@ -72,11 +72,9 @@ public class gMission : MonoBehaviour {
 			if (org1 [i] != AnaesteticTarget) {
 				if (Time.time % 2 >= 1.0f)
 				{
-					// Before the first full second FloorToInt gives 0, and a modulo by zero gives
-					// NaN.
-					org1 [i].GetComponent<Renderer> ().material.color =Color.Lerp(org1Colors[i], Color.black, Time.time%Mathf.FloorToInt(Time.time));
+					org1 [i].GetComponent<Renderer> ().material.color =Color.Lerp(org1Colors[i], Color.black, Time.time%1);
 				} else {
-					org1 [i].GetComponent<Renderer> ().material.color =Color.Lerp(Color.black, org1Colors[i], Time.time%Mathf.FloorToInt(Time.time));
+					org1 [i].GetComponent<Renderer> ().material.color =Color.Lerp(Color.black, org1Colors[i], Time.time%1);
 				}
 			}
 			if (!RemovedOrgans[i]) {
@@ -87,9 +85,9 @@ public class gMission : MonoBehaviour {
 		for (i = 0; i < org2.Length; i++) {
 			if (Time.time % 2 >= 1.0f)
 			{
-				org2 [i].GetComponent<Renderer> ().material.color =Color.Lerp(org2Colors[i], Color.green, Time.time%Mathf.FloorToInt(Time.time));
+				org2 [i].GetComponent<Renderer> ().material.color =Color.Lerp(org2Colors[i], Color.green, Time.time%1);
 			} else {
-				org2 [i].GetComponent<Renderer> ().material.color =Color.Lerp(Color.green, org2Colors[i], Time.time%Mathf.FloorToInt(Time.time));
+				org2 [i].GetComponent<Renderer> ().material.color =Color.Lerp(Color.green, org2Colors[i], Time.time%1);
 			}
 			if (!PlacedOrgans[i]) {
 				NewPlaced = false;
@@ -98,9 +96,9 @@ public class gMission : MonoBehaviour {
 		if (AnaesteticRequired && !Anaesteted) {
 			if (Time.time % 2 >= 1.0f)
 			{
-				AnaesteticTarget.GetComponent<Renderer> ().material.color =Color.Lerp(Color.white, Color.blue, Time.time%Mathf.FloorToInt(Time.time));
+				AnaesteticTarget.GetComponent<Renderer> ().material.color =Color.Lerp(Color.white, Color.blue, Time.time%1);
 			} else {
-				AnaesteticTarget.GetComponent<Renderer> ().material.color =Color.Lerp(Color.blue, Color.white, Time.time%Mathf.FloorToInt(Time.time));
+				AnaesteticTarget.GetComponent<Renderer> ().material.color =Color.Lerp(Color.blue, Color.white, Time.time%1);
 			}		
 		}
 		// The flags are cleared on every step without a fresh OnTriggerStay, so an organ counts

@@ -48,8 +48,11 @@ public class EffectsTests : EngineTest {
 	[Fact]
 	public void WindPushesEveryBodyBackAndSidewaysByIndex() {
 		var bodies = Enumerable.Range(0, 3).Select(n => Make<Rigidbody>("Body")).ToArray();
+		var stored = Make<Rigidbody>("Stored");
+		stored.gameObject.SetActive(false);
 		Make<AmazingWind>("Wind");
 		Host.Run(1);
+		Near(new Vector3(0, 0, 0), stored.velocity);
 		Near(new Vector3(-2, 0, -3), bodies[0].velocity);
 		Near(new Vector3(0, 0, -3), bodies[1].velocity);
 		Near(new Vector3(2, 0, -3), bodies[2].velocity);

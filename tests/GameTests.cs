@@ -35,7 +35,7 @@ public class MenuTests : EngineTest {
 		Assert.Equal(new[] { true, true, false }, menu.lvlOpen.Take(3));
 		Assert.Same(menu.stars[2], Stars(menu, 1).sprite);
 		Assert.Equal("Best: 2:05", menu.LvlBestTime[0].text);
-		Assert.Equal("Record: 00:75", menu.LvlRecordTime[0].text);
+		Assert.Equal("Record: 01:15", menu.LvlRecordTime[0].text);
 		Assert.Equal("Record: 00:35", menu.LvlRecordTime[1].text);
 		Assert.NotSame(menu.LockedLevel, menu.btns[1].GetComponent<Image>().sprite);
 	}

@@ -16,6 +16,9 @@ public class Object {
 	internal bool destroyed;
 
 	public static void Destroy(Object obj, float t = 0) => Host.destroys.Add((obj, Time.time + t));
+
+	/// <summary>The components of the type on objects active in the scene.</summary>
+	public static T[] FindObjectsOfType<T>() => Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
 }
 
 public class GameObject : Object {
@@ -296,10 +299,6 @@ public static class Application {
 
 public static class Debug {
 	public static void Log(object message) => Console.WriteLine(message);
-}
-
-public static class Resources {
-	public static T[] FindObjectsOfTypeAll<T>() => Host.objects.SelectMany(o => o.components).OfType<T>().ToArray();
 }
 
 /// <summary>

@@ -67,7 +67,6 @@ public static class Mathf {
 	/// <summary>1 for zero and above, else -1.</summary>
 	public static float Sign(float f) => f >= 0 ? 1 : -1;
 	public static float Sin(float f) => (float)Math.Sin(f);
-	public static int FloorToInt(float f) => (int)Math.Floor(f);
 }
 
 public static class Random {
