@@ -1,4 +1,4 @@
 /// <summary>
 /// Listed in this order: None, Interstitial, V4VC.
 /// </summary>
-public enum EVVETIAVideoZoneType { None, Interstitial, V4VC }
+public enum ADCVideoZoneType { None, Interstitial, V4VC }

@@ -1,14 +1,14 @@
 using UnityEngine;
 
-public class EVVETIAVideoZone
+public class ADCVideoZone
 {
-    public EVVETIAVideoZoneType zoneType;
+    public ADCVideoZoneType zoneType;
     public string zoneId = string.Empty;
 
     /// <summary>
     /// Pairs an AdColony zone id with its video zone type.
     /// </summary>
-    public EVVETIAVideoZone( string newZoneId, EVVETIAVideoZoneType newVideoZoneType )
+    public ADCVideoZone( string newZoneId, ADCVideoZoneType newVideoZoneType )
     {
         zoneId = newZoneId;
         zoneType = newVideoZoneType;
