@@ -38,9 +38,9 @@ using UnityEngine.UI;
     BestTime = PlayerPrefs.GetInt("lvlTimeRecord" + (n + 1).ToString());
     // Pads seconds to two digits: 125 s gives "Best: 2:05".
     if ((BestTime % 60) > 9) {
-     LvlBestTime[n].text = "Best: " + (int)(BestTime / 60) + ":" + (int)(BestTime % 60);
+     LvlBestTime[n].text = "Best: " + BestTime / 60 + ":" + BestTime % 60;
     } else {
-     LvlBestTime[n].text = "Best: " + (int)(BestTime / 60) + ":0" + (int)(BestTime % 60);
+     LvlBestTime[n].text = "Best: " + BestTime / 60 + ":0" + BestTime % 60;
     }
    } else {
     LvlBestTime[n].text = string.Empty;

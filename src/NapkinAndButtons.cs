@@ -25,7 +25,6 @@ public class NapkinAndButtons : MonoBehaviour {
 		if (gm.gameIsPlay) {
 			if (Input.GetMouseButtonDown (0)) {
 				RaycastHit hit;
-				hit = new RaycastHit ();
 
 				// The layer mask ~4 skips layer 2, Ignore Raycast; hits beyond 100 units are
 				// ignored.
