@@ -51,12 +51,12 @@ using UnityEngine.UI;
     // A missing record is seeded from DefaultRecords, which needs at least maxLevel entries.
     PlayerPrefs.SetInt("record" + (n + 1), DefaultRecords[n]);
    }
-   int a = PlayerPrefs.GetInt("record" + (n + 1).ToString(), DefaultRecords[n]);
+   int record = PlayerPrefs.GetInt("record" + (n + 1).ToString(), DefaultRecords[n]);
    // Shows MM:SS, so 75 shows "01:15".
-   if ((a % 60) <= 9) {
-    LvlRecordTime[n].text = "Record: " + "0" + a / 60 + ":0" + a % 60;
+   if ((record % 60) <= 9) {
+    LvlRecordTime[n].text = "Record: " + "0" + record / 60 + ":0" + record % 60;
    } else {
-    LvlRecordTime[n].text = "Record: " + "0" + a / 60 + ":" + a % 60;
+    LvlRecordTime[n].text = "Record: " + "0" + record / 60 + ":" + record % 60;
    }
    Debug.Log(PlayerPrefs.GetInt("record" + (n + 1).ToString()));
   }

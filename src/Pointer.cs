@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class Pointer : MonoBehaviour {
 
-	float a;
+	float phase;
 	public TextMesh text;
 	Rigidbody _rb;
 	Vector3 pv;
@@ -23,9 +23,9 @@ public class Pointer : MonoBehaviour {
 	}
 
 	void Update () {
-		a += speed * Time.deltaTime;
+		phase += speed * Time.deltaTime;
 		// Bobs 0.1 units around a point one unit above the target.
-		arrow.transform.position = new Vector3 (pv.x, 1.0f + pv.y + Mathf.Sin (a)*0.1f, pv.z);
+		arrow.transform.position = new Vector3 (pv.x, 1.0f + pv.y + Mathf.Sin (phase)*0.1f, pv.z);
 		// The pointer hides once the object moves faster than 1 unit per second.
 		if (_rb.velocity.magnitude > 1) {
 			gameObject.SetActive(false);

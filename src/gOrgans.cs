@@ -23,8 +23,8 @@ public class gOrgans : MonoBehaviour {
 	void OnCollisionEnter (Collision coll) {
 		if (rb.isKinematic && (coll.gameObject.tag == "inst")) {
 			// Speed, not force, is compared; the instrument must have a Rigidbody.
-			float force = coll.collider.attachedRigidbody.velocity.magnitude;
-			if (force > maxForce) {
+			float speed = coll.collider.attachedRigidbody.velocity.magnitude;
+			if (speed > maxForce) {
 				rb.isKinematic = false;
 				GameObject.Find ("GameManager").GetComponent<GameManager> ().ChangeBloodLevelDelta (bloodDelta);
 			}
